@@ -77,7 +77,7 @@ public partial class ChallengeGame : MonoBehaviour
 	private bool challenge_received;
 	private bool training;
 	
-	private string base_url = "http://game-server.example/";
+	public string base_url = "http://game-server.example/";
 	
 	private GameObject[] letterobj;
 	private float letterobj_x;

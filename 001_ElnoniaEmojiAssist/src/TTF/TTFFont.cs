@@ -67,7 +67,8 @@ namespace Elnonia.EmojiAssist.TTF
             if (verbose)
             {
                 Debug.Log("Tables : " + str);
-                Debug.Log("Glyphs #" + glyphs.Length);
+                if (glyphs != null)
+                    Debug.Log("Glyphs #" + glyphs.Length);
                 Debug.Log("Has sbix : " + (sbix != null ? "yes" : "no"));
                 Debug.Log("Filename : " + fn);
             }
@@ -171,39 +172,41 @@ namespace Elnonia.EmojiAssist.TTF
 
                     bmst.numberofIndexSubTables = reader.ReadUInt32BE();
 
+                    bmst.colorRef = reader.ReadUInt32BE();
+
                     /* Horizontal Device Metrics */
                     SbitLineMetrics horizD = new SbitLineMetrics()
                     {
-                        ascender = reader.ReadChar(),
-                        descender = reader.ReadChar(),
+                        ascender = reader.ReadSByte(),
+                        descender = reader.ReadSByte(),
                         widthMax = reader.ReadByte(),
-                        caretSlopeNumerator = reader.ReadChar(),
-                        caretSlopeDenominator = reader.ReadChar(),
-                        caretOffset = reader.ReadChar(),
-                        minOriginSB = reader.ReadChar(),
-                        minAdvanceSB = reader.ReadChar(),
-                        maxBeforeBL = reader.ReadChar(),
-                        minAfterBL = reader.ReadChar(),
-                        pad1 = reader.ReadChar(),
-                        pad2 = reader.ReadChar(),
+                        caretSlopeNumerator = reader.ReadSByte(),
+                        caretSlopeDenominator = reader.ReadSByte(),
+                        caretOffset = reader.ReadSByte(),
+                        minOriginSB = reader.ReadSByte(),
+                        minAdvanceSB = reader.ReadSByte(),
+                        maxBeforeBL = reader.ReadSByte(),
+                        minAfterBL = reader.ReadSByte(),
+                        pad1 = reader.ReadSByte(),
+                        pad2 = reader.ReadSByte(),
                     };
 
                     bmst.Hori = horizD;
 
                     SbitLineMetrics vertD = new SbitLineMetrics()
                     {                    
-                        ascender = reader.ReadChar(),
-                        descender = reader.ReadChar(),
+                        ascender = reader.ReadSByte(),
+                        descender = reader.ReadSByte(),
                         widthMax = reader.ReadByte(),
-                        caretSlopeNumerator = reader.ReadChar(),
-                        caretSlopeDenominator = reader.ReadChar(),
-                        caretOffset = reader.ReadChar(),
-                        minOriginSB = reader.ReadChar(),
-                        minAdvanceSB = reader.ReadChar(),
-                        maxBeforeBL = reader.ReadChar(),
-                        minAfterBL = reader.ReadChar(),
-                        pad1 = reader.ReadChar(),
-                        pad2 = reader.ReadChar(),
+                        caretSlopeNumerator = reader.ReadSByte(),
+                        caretSlopeDenominator = reader.ReadSByte(),
+                        caretOffset = reader.ReadSByte(),
+                        minOriginSB = reader.ReadSByte(),
+                        minAdvanceSB = reader.ReadSByte(),
+                        maxBeforeBL = reader.ReadSByte(),
+                        minAfterBL = reader.ReadSByte(),
+                        pad1 = reader.ReadSByte(),
+                        pad2 = reader.ReadSByte(),
                     };
 
                     bmst.Vert = vertD;
@@ -216,7 +219,7 @@ namespace Elnonia.EmojiAssist.TTF
                     bmst.ppemY = reader.ReadByte();
                     bmst.bitDepth = reader.ReadByte();
 
-                    bmst.Flags = reader.ReadChar();
+                    bmst.Flags = reader.ReadSByte();
                 }
 
 

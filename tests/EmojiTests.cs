@@ -1,0 +1,79 @@
+using System.Collections.Generic;
+using System.Linq;
+using Elnonia.EmojiAssist;
+using UnityEngine;
+using Xunit;
+
+public class EmojiTests
+{
+    const string Smile = "\U0001F604", ThumbsUp = "\U0001F44D";
+
+    // job 1
+    [Fact]
+    public void Emojify_ReplacesKnownCodes_AndLeavesUnknownOnes()
+    {
+        Assert.Equal(Smile + " and " + ThumbsUp + " :nope:", Shortcodes.Emojify(":smile: and :+1: :nope:"));
+        Assert.Equal(Smile + " and " + ThumbsUp + " :nope:", Shortcodes.EmojifyRP(":smile: and :+1: :nope:"));
+    }
+
+    [Fact]
+    public void Emojify_EmptyAndNull()
+    {
+        Assert.Equal("", Shortcodes.Emojify(""));
+        Assert.Null(Shortcodes.Emojify(null));
+        Assert.Equal("", Shortcodes.EmojifyRP(""));
+        Assert.Equal("", Shortcodes.EmojifyRP(null));
+    }
+
+    [Fact]
+    public void Emojify_ACodeUsedTwice_AndATextWithoutColons()
+    {
+        Assert.Equal(Smile + "x" + Smile, Shortcodes.Emojify(":smile:x:smile:"));
+        Assert.Equal("no codes here", Shortcodes.Emojify("no codes here"));
+    }
+
+    // job 2
+    [Fact]
+    public void Unemojify_GivesTheCodesBack_ExceptThoseIgnored()
+    {
+        Assert.Equal(":smile: and :+1:", Shortcodes.Unemojify(Smile + " and " + ThumbsUp));
+        Assert.Equal(Smile + " and :+1:", Shortcodes.Unemojify(Smile + " and " + ThumbsUp, new List<string> { Smile }));
+    }
+
+    [Fact]
+    public void Unemojify_KeepsTheFirstOfTwoCodesForOneEmoji()
+    {
+        Assert.Equal(":+1:", Shortcodes.Unemojify(Shortcodes.Emojify(":thumbsup:")));
+    }
+
+    // job 3
+    [Fact]
+    public void RandomEmoji_IsAnEmoticon_AsItsShortcodeWhereItHasOne()
+    {
+        for (int i = 0; i < 50; i++)
+        {
+            string emoji = Shortcodes.Emojify(Shortcodes.RandomEmoji);
+            int codePoint = emoji.AsCodePoints().Single();
+            Assert.InRange(codePoint, 0x1F600, 0x1F64E);
+        }
+    }
+
+    // job 4
+    [Fact]
+    public void EmojiFontCache_GivesTheNthEmojiTheNthTile_RowByRow()
+    {
+        EmojiFontCache.Clear();
+        var uvs = Enumerable.Range(0, 9).Select(i => EmojiFontCache.GetUVs("key" + i, new Texture2D(8, 8))).ToArray();
+        Assert.Equal(new Vector4(0.25f, 0, 0.375f, 0.125f), uvs[2]);
+        Assert.Equal(new Vector4(0, 0.125f, 0.125f, 0.25f), uvs[8]);
+        Assert.Equal(uvs[2], EmojiFontCache.GetUVs("key2", new Texture2D(8, 8)));
+
+        EmojiFontCache.Instance.SetNeedsEmoji("key9", null);
+        Assert.Equal(new Vector4(0.125f, 0.125f, 0.25f, 0.25f), EmojiFontCache.GetUVs("key9", null));
+        EmojiFontCache.SetDirty();
+        EmojiFontCache.QueueRebuild();
+        EmojiFontCache.Rebuild();
+        Assert.NotNull(EmojiFontCache.Material);
+        Assert.NotNull(EmojiFontCache.Instance.Texture);
+    }
+}

@@ -1,0 +1,418 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using ChartboostSDK;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class GameTests
+{
+	static Letter[] Letters() { return Object.FindObjectsOfType<Letter>(); }
+
+	static string NewChallenge(string data, int seconds)
+	{
+		return Play.Get("action=challenge&name=ann&seconds=" + seconds + "&data=" + data);
+	}
+
+	// job 6
+	[Fact]
+	public void StartUp_CachesAnAd_SetsTheSoundLabel_AndTakesTheServersText()
+	{
+		Play.Load();
+		Assert.True(Chartboost.hasInterstitial(CBLocation.HomeScreen));
+		Assert.Equal("sound: on", Play.Text("button_sound label"));
+		Assert.Equal("AB\n", PlayerPrefs.GetString("default_challenge_string"));
+		Assert.True(Play.Shown("panel_menu") && Play.Shown("button_exit"));
+		Assert.False(Play.Shown("panel_overlay"));
+		Assert.Equal(0f, Time.timeScale);
+	}
+
+	// job 7
+	[Fact]
+	public void Training_DrawsTheServersText_AndIsWonByShooting()
+	{
+		Play.Load().ButtonTraining();
+		Assert.Equal(2, Play.Letters);
+		Assert.Equal("training", Play.Text("text_name"));
+		Assert.True(Play.RunUntil(() => Play.Shown("panel_win_training")));
+		Assert.EndsWith(" seconds", Play.Text("text_win_training"));
+	}
+
+	[Fact]
+	public void Training_FallsBackToItsOwnText_AndEveryThirdStartShowsAnAd()
+	{
+		var game = Play.Load();
+		PlayerPrefs.SetString("default_challenge_string", string.Empty);
+		Assert.DoesNotContain("SHOW AD", Play.Output(() => { game.ButtonTraining(); game.ButtonTraining(); }));
+		Assert.Contains("*** SHOW AD", Play.Output(game.ButtonTraining));
+		Engine.RunFrames(1);
+		Assert.Equal(13, Play.Letters);
+		Assert.Equal(0, PlayerPrefs.GetInt("training_count"));
+	}
+
+	// job 8
+	[Fact]
+	public void Play_TouchMovesThePlayer_ItFires_AndTheLettersMarchAndDrop()
+	{
+		var game = Play.Load();
+		game.ButtonTraining();
+		UnityEngine.Input.SetTouches(new Vector2(100, 100));
+		Engine.RunFrames(10);
+		UnityEngine.Input.SetTouches();
+		float x = game.transform.position.x;
+		Assert.True(x < -0.5f);
+		Engine.RunFrames(60);
+		Assert.Equal(x, game.transform.position.x);
+		Assert.NotEmpty(Object.FindObjectsOfType<Bullet>());
+		Assert.All(Letters(), letter => Assert.Equal(3.5f, letter.transform.position.y, 3));
+	}
+
+	[Fact]
+	public void Letter_Hit_LosesHitpoints_AndRecoloursByType()
+	{
+		Play.Load().ButtonTraining();
+		var letter = Letters()[0];
+		letter.type = 4;
+		letter.hitpoints = 3;
+		letter.Hit();
+		Assert.Equal(2, letter.hitpoints);
+		Assert.Equal(174, (int)Math.Round(letter.GetComponent<TextMesh>().color.g * 255));
+		letter.Hit();
+		Assert.Equal(240, (int)Math.Round(letter.GetComponent<TextMesh>().color.b * 255));
+	}
+
+	[Fact]
+	public void Obstacles_StopBullets_AndOnlyThePlayersBulletsBreakThem()
+	{
+		var game = Play.Load();
+		game.ButtonTraining();
+		Engine.RunFrames(1);
+		Object.Instantiate(Letters()[0].prefab_bullet, new Vector3(2, -2.5f, 0), Quaternion.identity);
+		Engine.RunFrames(10);
+		Assert.Equal(5, Object.FindObjectsOfType<AddBoxToRenderer>().Length);
+		Object.Instantiate(game.prefab_bullet, new Vector3(2, -3.5f, 0), Quaternion.identity);
+		Engine.RunFrames(10);
+		Assert.Equal(4, Object.FindObjectsOfType<AddBoxToRenderer>().Length);
+	}
+
+	[Fact]
+	public void Letters_FireBack_OnlyWhileNoTopOverlapsThem()
+	{
+		var game = Play.Load();
+		game.ButtonNewGame();
+		Play.Type("input_name", "bob");
+		Play.Type("input_text_1", "A");
+		Play.Type("input_text_2", "B");
+		game.ButtonStart();
+		Engine.RunFrames(2);
+		var fire = typeof(Letter).GetField("fire", BindingFlags.Instance | BindingFlags.NonPublic);
+		var upper = Letters().Single(l => l.GetComponent<TextMesh>().text == "A");
+		var lower = Letters().Single(l => l.GetComponent<TextMesh>().text == "B");
+		Assert.False((bool)fire.GetValue(upper));
+		Assert.True((bool)fire.GetValue(lower));
+		Object.Instantiate(game.prefab_bullet, lower.transform.position, Quaternion.identity);
+		Engine.RunFrames(3);
+		Assert.True((bool)fire.GetValue(upper));
+	}
+
+	// job 9
+	[Fact]
+	public void LetterBullets_TakeAHeartEach_AndTheThirdEndsTheGame()
+	{
+		var game = Play.Load();
+		game.ButtonTraining();
+		for(int lives=2; lives>=0; lives--)
+		{
+			Object.Instantiate(Letters()[0].prefab_bullet, game.transform.position + new Vector3(0, 0.3f, 0), Quaternion.identity);
+			Engine.RunFrames(1);
+			Assert.Equal(lives, Object.FindObjectsOfType<Transform>().Count(t => t.name.StartsWith("heart_")));
+			Assert.True(Play.RunUntil(() => game.GetComponent<BoxCollider2D>().enabled, 40));
+		}
+		Assert.True(Play.Shown("panel_game_over"));
+		Assert.Equal(0f, Time.timeScale);
+	}
+
+	[Fact]
+	public void LettersReachingTheObstacles_EndTheGame_WithAnAd()
+	{
+		Play.Load().ButtonTraining();
+		string output = Play.Output(() =>
+		{
+			Letters()[0].transform.position = GameObject.Find("obstacles").transform.position;
+			Engine.RunFrames(1);
+		});
+		Assert.True(Play.Shown("panel_game_over"));
+		Assert.Contains("*** SHOW AD", output);
+	}
+
+	[Fact]
+	public void FailedChallenges_AreCounted_AndFromTheThirdAnAdAndARestartIntoANewChallenge()
+	{
+		var game = Play.Load();
+		game.GameOverShow();
+		Assert.Equal(0, PlayerPrefs.GetInt("fails"));
+		PlayerPrefs.SetInt("challenge_received", 1);
+		game.GameOverShow();
+		game.GameOverShow();
+		Assert.False(Play.Shown("button_create_challenge"));
+		Assert.Contains("*** SHOW AD", Play.Output(game.GameOverShow));
+		Assert.Equal(3, PlayerPrefs.GetInt("fails"));
+		Assert.True(Play.Shown("button_create_challenge"));
+		game.ButtonNewGame();
+		Engine.RunFrames(3);
+		Assert.True(Play.Shown("panel_new"));
+		Assert.Equal(0, PlayerPrefs.GetInt("restart_with_challenge"));
+	}
+
+	// job 10
+	[Fact]
+	public void OwnChallenge_OpensPanelNew_StartsWithANameAndText_AndBackReturnsToTheMenu()
+	{
+		var game = Play.Load();
+		game.ButtonNewGame();
+		Assert.True(Play.Shown("panel_new") && !Play.Shown("panel_menu"));
+		game.ButtonStartBack();
+		Assert.True(Play.Shown("panel_menu") && !Play.Shown("panel_new"));
+		Play.StartOwn("bob", "HI");
+		Assert.False(Play.Shown("panel_new"));
+		Assert.Equal(2, Play.Letters);
+		Assert.Equal(2, PlayerPrefs.GetInt("challenge_count"));
+		Assert.Equal("HI%0A%0A%0A%0A", PlayerPrefs.GetString("challenge_data"));
+	}
+
+	[Theory]
+	[InlineData("", "HI")]
+	[InlineData("bob", " ")]
+	public void ButtonStart_RefusesAnEmptyNameOrText(string name, string text)
+	{
+		Play.Load();
+		Play.StartOwn(name, text);
+		Assert.True(Play.Shown("panel_new"));
+		Assert.Equal(0, Play.Letters);
+	}
+
+	// job 11
+	[Fact]
+	public void WonRound_IsSentAsAChallenge_AndItsLinkShared()
+	{
+		var game = Play.Load();
+		Play.StartOwn("bob", "HI");
+		Engine.RunFrames(70);
+		Play.KillAll();
+		Assert.True(Play.Shown("panel_win"));
+		Assert.Equal(1, PlayerPrefs.GetInt("challenge_seconds"));
+
+		string output = Play.Output(() => { game.ButtonChallenge("social"); Engine.RunFrames(2); });
+		string uid = Regex.Match(output, "share sheet: .* from bob " + Regex.Escape(Play.Url) + "([A-Z0-9]{8})").Groups[1].Value;
+		Assert.Equal("HI\n\n\n\n|1,2", Play.Get("action=load&uid=" + uid));
+		Assert.Contains("finished sharing CLOSED", output);
+		Assert.False(Play.Shown("panel_overlay"));
+
+		output = Play.Output(() => { game.ButtonChallenge("email"); Engine.RunFrames(2); });
+		Assert.Matches("mail: .* from bob / " + Regex.Escape(Play.Url) + "[A-Z0-9]{8}", output);
+	}
+
+	[Fact]
+	public void OnFinishedPostToService_MarksTheChallengeSent_OrRestartsWhenClosed()
+	{
+		var game = Play.Load();
+		Play.StartOwn("bob", "HI");
+		Play.KillAll();
+		game.OnFinishedPostToService("SENT");
+		Assert.True(Play.Shown("text_overlay"));
+		Assert.False(Play.Shown("button_challenge") || Play.Shown("button_challenge_email"));
+		game.OnFinishedPostToService("CLOSED");
+		Engine.RunFrames(1);
+		Assert.True(Play.Shown("panel_menu") && !Play.Shown("panel_win"));
+	}
+
+	[Fact]
+	public void Kill_EndsTheRoundOnlyAtChallengeCount()
+	{
+		Play.Load();
+		Play.StartOwn("bob", "HI");
+		Play.Game.Kill();
+		Assert.False(Play.Shown("panel_win"));
+		Play.Game.Kill();
+		Assert.True(Play.Shown("panel_win"));
+	}
+
+	// job 12
+	[Fact]
+	public void OpenedChallenge_IsLoadedByItsUid_AndBeaten()
+	{
+		string uid = NewChallenge("XY", 100);
+		var game = Play.Load();
+		game.OnOpenWithUrl("moig://" + uid);
+		Engine.RunFrames(1);
+		Assert.Equal(8, Play.Letters); // "XY|100,2"
+		Assert.Equal("100", PlayerPrefs.GetString("challenge_seconds"));
+		Assert.Equal(uid, PlayerPrefs.GetString("challenge_uid"));
+		Assert.Equal(1f, Time.timeScale);
+		Play.KillAll();
+		Assert.True(Play.Shown("panel_win_challenge"));
+	}
+
+	[Fact]
+	public void ChallengeNotBeaten_IsAFailedChallenge()
+	{
+		Play.Load("moig://" + NewChallenge("XY", 0));
+		Play.KillAll();
+		Assert.True(Play.Shown("panel_game_over"));
+		Assert.False(Play.Shown("panel_win_challenge"));
+		Assert.Equal(1, PlayerPrefs.GetInt("fails"));
+	}
+
+	[Fact]
+	public void LaunchUrl_LoadsTheChallengeAtStart_AndButtonChallengeStartStartsIt()
+	{
+		Play.Load("moig://" + NewChallenge("XY", 100));
+		Assert.Equal(8, Play.Letters);
+		Assert.Null(CustomUrlSchemeAndroid.GetLaunchedUrl(false));
+		Play.Game.ButtonChallengeStart();
+		Engine.RunFrames(1);
+		Assert.Equal(8, Play.Letters);
+		Assert.False(Play.Shown("panel_challenge") || Play.Shown("panel_menu"));
+		Assert.Equal(1, PlayerPrefs.GetInt("challenge_received"));
+	}
+
+	[Fact]
+	public void UnknownChallenge_CouldNotBeLoaded()
+	{
+		Play.Load().OnOpenWithUrl("moig://ZZZZZZZZ");
+		Engine.RunFrames(1);
+		Assert.Equal("could not load challenge", Play.Text("text_name"));
+		Assert.True(Play.Shown("panel_new") && !Play.Shown("text_welcome"));
+		Assert.Equal("AB\n", PlayerPrefs.GetString("challenge_string"));
+		Assert.Equal(0, Play.Letters);
+	}
+
+	// job 13
+	[Fact]
+	public void SubmitScore_SendsNameAndTime_AndABlankNameSendsNothing()
+	{
+		string uid = NewChallenge("XY", 100);
+		var game = Play.Load("moig://" + uid);
+		Play.KillAll();
+		Play.Type("input_name_submit", "  ");
+		game.ButtonSubmitScore();
+		Engine.RunFrames(2);
+		Assert.Equal(string.Empty, Play.Get("action=leaderboard&uid=" + uid));
+		Play.Type("input_name_submit", "bob");
+		game.ButtonSubmitScore();
+		Engine.RunFrames(2);
+		Assert.Equal("ann,100,bob,0", Play.Get("action=leaderboard&uid=" + uid));
+		Assert.True(Play.Shown("text_submitted") && !Play.Shown("button_submit"));
+	}
+
+	// job 14
+	[Fact]
+	public void Leaderboard_ShowsWhoBeatWhom_WithTheWinnersTime()
+	{
+		string uid = NewChallenge("XY", 100);
+		foreach(string result in new[] { "bob&seconds=7", "a,b&seconds=5", "cy&seconds=150", "dee&seconds=100" })
+			Play.Get("action=submit&characters=2&uid=" + uid + "&name=" + result);
+		var game = Play.Load("moig://" + uid);
+		game.ButtonLeaderboard();
+		Engine.RunFrames(2);
+		var rows = Object.FindObjectsOfType<RectTransform>().Where(r => r.name == "row").ToArray();
+		Assert.Equal(new[] { "bob <b>beat</b> ann|7 sec|100", "ann <b>beat</b> cy|100 sec|40", "dee <b>beat</b> ann|100 sec|10" },
+			rows.Select(r => r.FindChild("text_name").GetComponent<Text>().text + "|" + r.FindChild("text_score").GetComponent<Text>().text + "|" + r.localPosition.y));
+		game.ButtonLeaderboardOK();
+		Assert.False(Play.Shown("panel_leaderboard"));
+	}
+
+	// job 15
+	[Fact]
+	public void Pause_HoldsTheGame_ResumeAndExitLeaveIt_AndExitQuits()
+	{
+		var game = Play.Load();
+		game.ButtonTraining();
+		game.ButtonPause();
+		Vector3 position = Letters()[0].transform.position;
+		Engine.RunFrames(30);
+		Assert.True(Play.Shown("panel_pause"));
+		Assert.Equal(position.x, Letters()[0].transform.position.x);
+		game.ButtonPauseResume();
+		Assert.False(Play.Shown("panel_pause"));
+		Assert.Equal(1f, Time.timeScale);
+		game.ButtonPauseExit();
+		Engine.RunFrames(1);
+		Assert.True(Play.Shown("panel_menu"));
+		Assert.Equal(0, Play.Letters);
+		Play.Game.ButtonExit();
+		Assert.True(Engine.QuitRequested);
+	}
+
+	// job 16
+	[Fact]
+	public void Replay_ReloadsIntoTheSameRound_RestartIntoTheMenu()
+	{
+		var game = Play.Load();
+		game.ButtonTraining();
+		game.ButtonReplay();
+		Engine.RunFrames(4);
+		Assert.Equal("training", Play.Text("text_name"));
+		Assert.Equal(2, Play.Letters);
+		Assert.Equal(0, PlayerPrefs.GetInt("replay"));
+		Play.StartOwn("bob", "XYZ");
+		Play.Game.ButtonReplay();
+		Engine.RunFrames(4);
+		Assert.Equal(3, Play.Letters);
+		Assert.False(Play.Shown("panel_menu"));
+		Play.Game.ButtonRestart();
+		Engine.RunFrames(4);
+		Assert.True(Play.Shown("panel_menu"));
+		Assert.Equal(0, Play.Letters);
+	}
+
+	// job 17
+	[Fact]
+	public void Sound_TogglesTheLabelAndTheMute()
+	{
+		var game = Play.Load();
+		game.ButtonSound();
+		Assert.Equal("sound: off", Play.Text("button_sound label"));
+		Assert.Equal(string.Empty, Play.Output(game.PlayHitSound));
+		game.ButtonSound();
+		Assert.Equal("sound: on", Play.Text("button_sound label"));
+		Assert.Contains("sound audio_hit", Play.Output(game.PlayHitSound));
+	}
+
+	// job 18
+	[Fact]
+	public void ShowAd_ShowsTheCachedInterstitial_OrCachesOne()
+	{
+		var game = Play.Load();
+		Assert.Contains("*** SHOW INTERSTITIAL", Play.Output(game.ShowAd));
+		Assert.Contains("*** CACHE INTERSTITIAL", Play.Output(game.ShowAd));
+		Assert.True(Chartboost.hasInterstitial(CBLocation.HomeScreen));
+	}
+
+	[Fact]
+	public void ShowAdDelayed_ShowsAnAdAfterTenScaledSeconds()
+	{
+		var game = Play.Load();
+		game.StartCoroutine(game.ShowAdDelayed());
+		Assert.DoesNotContain("SHOW AD", Play.Output(() => Engine.RunFrames(700)));
+		Time.timeScale = 1;
+		Assert.DoesNotContain("SHOW AD", Play.Output(() => Engine.RunFrames(590)));
+		Assert.Contains("*** SHOW AD", Play.Output(() => Engine.RunFrames(20)));
+	}
+
+	// job 19
+	[Fact]
+	public void Guard_KeepsItsObjectThroughSceneLoads_AndAddBoxToRendererSizesTheCollider()
+	{
+		var game = Play.Load();
+		var guard = Object.FindObjectOfType<Guard>();
+		game.ButtonRestart();
+		Engine.RunFrames(2);
+		Assert.Same(guard, Object.FindObjectsOfType<Guard>().Single());
+		var box = Object.FindObjectOfType<AddBoxToRenderer>().GetComponent<BoxCollider2D>();
+		Assert.Equal(0.5f / (new Vector3(0.5f, 0.5f, 0.5f).magnitude / 1.7f), box.size.x, 4);
+	}
+}

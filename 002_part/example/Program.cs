@@ -29,7 +29,11 @@ public static class Program
 			else if(words[0] == "type")
 			{
 				string[] input = argument.Split(new[] { ' ' }, 2);
-				GameObject.Find(input[0]).GetComponent<InputField>().text = input.Length > 1 ? input[1] : string.Empty;
+				GameObject field = GameObject.Find(input[0]);
+				if(field == null || field.GetComponent<InputField>() == null)
+					Console.WriteLine("no input field " + input[0] + " on the screen");
+				else
+					field.GetComponent<InputField>().text = input.Length > 1 ? input[1] : string.Empty;
 			}
 			else if(words[0] != string.Empty)
 				Engine.SendMessage(GameObject.Find("player"), words[0], argument == null ? new object[0] : new object[] { argument });

@@ -13,6 +13,11 @@ namespace Elnonia.EmojiAssist.Example
     {
         public static void Main(string[] args)
         {
+            if (args.Length == 0)
+            {
+                Console.WriteLine("usage: EmojiExample <font file> [text]");
+                return;
+            }
             string text = args.Length > 1 ? args[1] : ":smile: and :+1:";
             string emojified = Shortcodes.Emojify(text);
             Console.WriteLine("Emojify   : " + emojified + " " + Hex(emojified));

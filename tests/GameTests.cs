@@ -369,6 +369,31 @@ public class GameTests
 		Assert.Equal(0, Play.Letters);
 	}
 
+	[Fact]
+	public void BeatenChallenge_IsReplayed_AndTheReplayEnds()
+	{
+		string uid = NewChallenge("XY", 99);
+		var game = Play.Load("moig://" + uid);
+		Engine.RunFrames(70);
+		Play.KillAll();
+		Play.Type("input_name_submit", "bob");
+		game.ButtonSubmitScore();
+		Engine.RunFrames(2);
+		Assert.Equal("ann,99,bob,1", Play.Get("action=leaderboard&uid=" + uid));
+		game.ButtonReplay();
+		Engine.RunFrames(4);
+		Assert.EndsWith(" 1 sec", Play.Text("text_name"));
+		bool ended = false;
+		string output = Play.Output(() => ended = Play.RunUntil(() =>
+		{
+			foreach(var letter in Letters().Where(l => l.hitpoints > 0))
+				Object.Instantiate(Play.Game.prefab_bullet, letter.transform.position, Quaternion.identity);
+			return Play.Shown("panel_win_challenge") || Play.Shown("panel_game_over");
+		}, 10));
+		Assert.DoesNotContain("Exception", output);
+		Assert.True(ended);
+	}
+
 	// job 17
 	[Fact]
 	public void Sound_TogglesTheLabelAndTheMute()

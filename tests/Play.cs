@@ -54,9 +54,11 @@ static class Play
 	{
 		var writer = new StringWriter();
 		var console = Console.Out;
+		var error = Console.Error;
 		Console.SetOut(writer);
+		Console.SetError(writer);
 		try { action(); }
-		finally { Console.SetOut(console); }
+		finally { Console.SetOut(console); Console.SetError(error); }
 		return writer.ToString();
 	}
 

@@ -665,14 +665,13 @@ public partial class ChallengeGame : MonoBehaviour
 			}
 			else if(PlayerPrefs.GetInt("challenge_received") == 1)
 			{
-				// challenge_seconds is a string from LoadChallenge here, but the other win
-				// branches store it with SetInt. Reading an int-stored key with GetString returns
-				// the string default, so int.Parse would throw if the two paths mix.
+				// challenge_seconds is a string from LoadChallenge here, so the new time is stored
+				// as a string too and a replay can parse it again.
 				if(seconds < int.Parse(PlayerPrefs.GetString("challenge_seconds")))
 				{
 					panel_win_challenge.SetActive(true);
 					text_win_challenge.GetComponent<Text>().text = seconds.ToString("0.0") + " seconds";
-					PlayerPrefs.SetInt("challenge_seconds",(int)seconds);
+					PlayerPrefs.SetString("challenge_seconds",((int)seconds).ToString());
 					PlaySound(audio_win);
 				}
 				else
@@ -700,7 +699,7 @@ public partial class ChallengeGame : MonoBehaviour
 			Handheld.StartActivityIndicator();
 			panel_overlay.SetActive(true);
 
-			WWW www = new WWW(base_url + "moig.php?action=submit&name=" + WWW.EscapeURL(name.Trim()) + "&seconds=" + PlayerPrefs.GetInt("challenge_seconds").ToString() + "&characters=" + PlayerPrefs.GetInt("challenge_count").ToString() + "&uid=" + PlayerPrefs.GetString("challenge_uid"));
+			WWW www = new WWW(base_url + "moig.php?action=submit&name=" + WWW.EscapeURL(name.Trim()) + "&seconds=" + PlayerPrefs.GetString("challenge_seconds") + "&characters=" + PlayerPrefs.GetInt("challenge_count").ToString() + "&uid=" + PlayerPrefs.GetString("challenge_uid"));
 			yield return www;
 			
 			Handheld.StopActivityIndicator();

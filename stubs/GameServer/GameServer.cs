@@ -37,8 +37,6 @@ public class GameServer
         Thread.Sleep(Timeout.Infinite);
     }
 
-    public void Stop() { listener.Close(); }
-
     void Serve()
     {
         while (listener.IsListening)

@@ -25,7 +25,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name; }
 
         public static void Destroy(Object obj) { Engine.QueueDestroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Engine.QueueDestroy(obj, t); }
@@ -50,9 +49,8 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            var source = original as GameObject ?? ((Component)(Object)original).gameObject;
             var map = new Dictionary<Object, Object>();
-            var copy = Clone(source, null, map);
+            var copy = Clone((GameObject)(Object)original, null, map);
             foreach (var pair in map)
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
             copy.transform.position = position;
@@ -92,12 +90,6 @@ namespace UnityEngine
         static object Remap(object value, Dictionary<Object, Object> map)
         {
             if (value is Object o) return map.TryGetValue(o, out var copy) ? copy : o;
-            if (value is Object[] array)
-            {
-                var copies = (Object[])array.Clone();
-                for (int i = 0; i < copies.Length; i++) copies[i] = (Object)Remap(copies[i], map);
-                return copies;
-            }
             return value;
         }
     }
@@ -119,17 +111,13 @@ namespace UnityEngine
             this.name = name;
             transform = (Transform)Attach(Array.IndexOf(components, typeof(RectTransform)) >= 0 ? new RectTransform() : new Transform());
             Engine.objects.Add(this);
-            foreach (var type in components)
-                if (type != typeof(RectTransform)) AddComponent(type);
         }
-
-        public GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return _active; } internal set { _active = value; } }
 
         public bool activeInHierarchy { get { return _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+        public bool active { set { SetActive(value); } }
 
         public void SetActive(bool value) { Engine.SetActive(this, value); }
 
@@ -190,8 +178,6 @@ namespace UnityEngine
         public override string name { get { return owner.name; } set { owner.name = value; } }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
     }
 
     public class Behaviour : Component
@@ -205,7 +191,7 @@ namespace UnityEngine
             {
                 if (isEnabled == value) return;
                 isEnabled = value;
-                if (awoken && gameObject.activeInHierarchy) Engine.Send(this, value ? "OnEnable" : "OnDisable");
+                if (awoken && gameObject.activeInHierarchy && value) Engine.Send(this, "OnEnable");
             }
         }
     }
@@ -233,9 +219,9 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent { get { return _parent; } set { SetParent(value, true); } }
+        public Transform parent { get { return _parent; } }
 
-        public Quaternion rotation { get { return Quaternion.identity; } set { } }
+        public Quaternion rotation { get { return Quaternion.identity; } }
 
         public Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
 

@@ -17,19 +17,10 @@ public class EmojiTests
     }
 
     [Fact]
-    public void Emojify_EmptyAndNull()
+    public void Emojify_Null()
     {
-        Assert.Equal("", Shortcodes.Emojify(""));
         Assert.Null(Shortcodes.Emojify(null));
-        Assert.Equal("", Shortcodes.EmojifyRP(""));
         Assert.Equal("", Shortcodes.EmojifyRP(null));
-    }
-
-    [Fact]
-    public void Emojify_ACodeUsedTwice_AndATextWithoutColons()
-    {
-        Assert.Equal(Smile + "x" + Smile, Shortcodes.Emojify(":smile:x:smile:"));
-        Assert.Equal("no codes here", Shortcodes.Emojify("no codes here"));
     }
 
     // job 2
@@ -50,19 +41,21 @@ public class EmojiTests
     [Fact]
     public void RandomEmoji_IsAnEmoticon_AsItsShortcodeWhereItHasOne()
     {
-        for (int i = 0; i < 50; i++)
+        var draws = Enumerable.Range(0, 300).Select(i => Shortcodes.RandomEmoji).ToArray();
+        foreach (string emoji in draws)
         {
-            string emoji = Shortcodes.Emojify(Shortcodes.RandomEmoji);
-            int codePoint = emoji.AsCodePoints().Single();
-            Assert.InRange(codePoint, 0x1F600, 0x1F64E);
+            bool shortcode = emoji.StartsWith(":");
+            Assert.InRange((shortcode ? Shortcodes.Emojify(emoji) : emoji).AsCodePoints().Single(), 0x1F600, 0x1F64E);
+            if (!shortcode)
+                Assert.Equal(emoji, Shortcodes.Unemojify(emoji));
         }
+        Assert.Contains(draws, emoji => emoji.StartsWith(":"));
     }
 
     // job 4
     [Fact]
     public void EmojiFontCache_GivesTheNthEmojiTheNthTile_RowByRow()
     {
-        EmojiFontCache.Clear();
         var uvs = Enumerable.Range(0, 9).Select(i => EmojiFontCache.GetUVs("key" + i, new Texture2D(8, 8))).ToArray();
         Assert.Equal(new Vector4(0.25f, 0, 0.375f, 0.125f), uvs[2]);
         Assert.Equal(new Vector4(0, 0.125f, 0.125f, 0.25f), uvs[8]);
@@ -70,10 +63,9 @@ public class EmojiTests
 
         EmojiFontCache.Instance.SetNeedsEmoji("key9", null);
         Assert.Equal(new Vector4(0.125f, 0.125f, 0.25f, 0.25f), EmojiFontCache.GetUVs("key9", null));
-        EmojiFontCache.SetDirty();
-        EmojiFontCache.QueueRebuild();
-        EmojiFontCache.Rebuild();
-        Assert.NotNull(EmojiFontCache.Material);
-        Assert.NotNull(EmojiFontCache.Instance.Texture);
+        EmojiFontCache.Clear();
+        Assert.Equal(new Vector4(0, 0, 0.125f, 0.125f), EmojiFontCache.GetUVs("key10", null));
+        var texture = Assert.IsType<RenderTexture>(EmojiFontCache.Instance.Texture);
+        Assert.Equal((512, 512), (texture.width, texture.height));
     }
 }

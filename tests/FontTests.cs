@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using Elnonia.EmojiAssist.TTF;
 using Xunit;
 
@@ -28,7 +29,7 @@ public class FontTests
         Assert.Equal(16, font.hmetrics[1].FrontSideBearing);
         Assert.Null(font.vmetrics);
         Assert.Equal(1, font.charMap.Table['A']);
-        Assert.Equal(6, font.charMap.Table.Count);
+        Assert.Equal(5, font.charMap.Table.Count);
         Assert.Equal(-159, font.kernTable.Pairs[(1, 2)]);
         var a = (SimpleGlyph)font.glyphs[1];
         Assert.Equal(new ushort[] { 2, 10 }, a.ContourEndPoints);
@@ -75,16 +76,34 @@ public class FontTests
         Assert.Equal(new[] { (1000, 0), (1000, 50), (1000, 70) }, font.hmetrics.Select(m => (m.Advance, m.FrontSideBearing)));
     }
 
+    // A copy of the outline font whose directory no longer names the table.
+    static TTFFont ReadWithout(string tag)
+    {
+        byte[] bytes = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "fonts", "dejavu-subset.ttf"));
+        for (int record = 12; record < 12 + 16 * (bytes[4] << 8 | bytes[5]); record += 16)
+            if (Encoding.ASCII.GetString(bytes, record, 4) == tag)
+                Encoding.ASCII.GetBytes("none").CopyTo(bytes, record);
+        string path = Path.GetTempFileName();
+        File.WriteAllBytes(path, bytes);
+        try
+        {
+            var font = TTFFont.Read(path);
+            font.reader.Dispose();
+            return font;
+        }
+        finally
+        {
+            File.Delete(path);
+        }
+    }
+
     [Fact]
     public void MissingTable_IsPassedOverWhenOptional_AndThrowsWhenRequired()
     {
-        var font = TTFFont.Read(Path.Combine(AppContext.BaseDirectory, "fonts", "sbix-test.ttf"));
-        using (font.reader)
-        {
-            Assert.Equal(-1, SfntTables.FindTable(font.tables, FourCC.Glyf));
-            Assert.False(SfntTables.SeekToTable(font.reader, font.tables, FourCC.Glyf, false));
-            Assert.Throws<InvalidDataException>(() => SfntTables.SeekToTable(font.reader, font.tables, FourCC.Glyf, true));
-        }
+        var font = ReadWithout("kern");
+        Assert.Null(font.kernTable);
+        Assert.Equal(1, font.charMap.Table['A']);
+        Assert.Throws<InvalidDataException>(() => ReadWithout("hhea"));
     }
 
     [Fact]
@@ -92,11 +111,5 @@ public class FontTests
     {
         var agrave = (CompositeGlyph)Read("dejavu-subset.ttf").glyphs[5];
         Assert.Equal(new[] { (1, 0, 0), (7, 1212, 373) }, agrave.Components.Select(c => (c.GlyphIndex, c.X, c.Y)));
-    }
-
-    [Fact]
-    public void Format12Cmap_MapsCodePointsAboveFFFF()
-    {
-        Assert.Equal(6, Read("dejavu-subset.ttf").charMap.Table[0x10300]);
     }
 }

@@ -1,8 +1,7 @@
 using System;
 using System.Linq;
-using System.Reflection;
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using ChartboostSDK;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -17,12 +16,22 @@ public class GameTests
 		return Play.Get("action=challenge&name=ann&seconds=" + seconds + "&data=" + data);
 	}
 
+	// The ad cache outlasts a scene: ShowAd until it caches one, once more to show it, then a
+	// fresh load with nothing cached.
+	static ChallengeGame LoadWithNoAdCached()
+	{
+		var game = Play.Load();
+		while(!Play.Output(game.ShowAd).Contains("*** CACHE INTERSTITIAL")) {}
+		game.ShowAd();
+		return Play.Load();
+	}
+
 	// job 6
 	[Fact]
 	public void StartUp_CachesAnAd_SetsTheSoundLabel_AndTakesTheServersText()
 	{
-		Play.Load();
-		Assert.True(Chartboost.hasInterstitial(CBLocation.HomeScreen));
+		var game = LoadWithNoAdCached();
+		Assert.Contains("*** SHOW INTERSTITIAL", Play.Output(game.ShowAd));
 		Assert.Equal("sound: on", Play.Text("button_sound label"));
 		Assert.Equal("AB\n", PlayerPrefs.GetString("default_challenge_string"));
 		Assert.True(Play.Shown("panel_menu") && Play.Shown("button_exit"));
@@ -107,15 +116,21 @@ public class GameTests
 		Play.Type("input_text_1", "A");
 		Play.Type("input_text_2", "B");
 		game.ButtonStart();
-		Engine.RunFrames(2);
-		var fire = typeof(Letter).GetField("fire", BindingFlags.Instance | BindingFlags.NonPublic);
-		var upper = Letters().Single(l => l.GetComponent<TextMesh>().text == "A");
+		// B's top covers A. The player stands aside and no obstacle ends the round, so both
+		// letters live longer than the longest fire interval (7 seconds).
+		game.transform.position = new Vector3(-6, -4.5f, 0);
+		Object.Destroy(GameObject.Find("obstacles"));
 		var lower = Letters().Single(l => l.GetComponent<TextMesh>().text == "B");
-		Assert.False((bool)fire.GetValue(upper));
-		Assert.True((bool)fire.GetValue(lower));
-		Object.Instantiate(game.prefab_bullet, lower.transform.position, Quaternion.identity);
-		Engine.RunFrames(3);
-		Assert.True((bool)fire.GetValue(upper));
+		var seen = new HashSet<Bullet>();
+		int upper_shots = 0, lower_shots = 0;
+		for(int frame=0; frame<480; frame++)
+		{
+			Engine.RunFrames(1);
+			foreach(var bullet in Object.FindObjectsOfType<Bullet>().Where(b => b.tag == "bullet_letter" && seen.Add(b)))
+				if(bullet.transform.position.y > lower.transform.position.y) upper_shots++; else lower_shots++;
+		}
+		Assert.Equal(0, upper_shots);
+		Assert.NotEqual(0, lower_shots);
 	}
 
 	// job 9
@@ -201,7 +216,9 @@ public class GameTests
 		var game = Play.Load();
 		Play.StartOwn("bob", "HI");
 		Engine.RunFrames(70);
-		Play.KillAll();
+		game.Kill();
+		Assert.False(Play.Shown("panel_win"));
+		game.Kill();
 		Assert.True(Play.Shown("panel_win"));
 		Assert.Equal(1, PlayerPrefs.GetInt("challenge_seconds"));
 
@@ -227,17 +244,6 @@ public class GameTests
 		game.OnFinishedPostToService("CLOSED");
 		Engine.RunFrames(1);
 		Assert.True(Play.Shown("panel_menu") && !Play.Shown("panel_win"));
-	}
-
-	[Fact]
-	public void Kill_EndsTheRoundOnlyAtChallengeCount()
-	{
-		Play.Load();
-		Play.StartOwn("bob", "HI");
-		Play.Game.Kill();
-		Assert.False(Play.Shown("panel_win"));
-		Play.Game.Kill();
-		Assert.True(Play.Shown("panel_win"));
 	}
 
 	// job 12
@@ -269,14 +275,23 @@ public class GameTests
 	[Fact]
 	public void LaunchUrl_LoadsTheChallengeAtStart_AndButtonChallengeStartStartsIt()
 	{
-		Play.Load("moig://" + NewChallenge("XY", 100));
+		var game = Play.Load("moig://" + NewChallenge("XY", 100));
 		Assert.Equal(8, Play.Letters);
 		Assert.Null(CustomUrlSchemeAndroid.GetLaunchedUrl(false));
+		game.ButtonRestart();
+		Engine.RunFrames(3);
+		// The loaded challenge is kept, its letters are gone, panels are up and the round stands.
+		Play.Game.ButtonNewGame();
+		Play.Game.panel_challenge.SetActive(true);
+		Assert.Equal(0, Play.Letters);
+		Assert.Equal(0, PlayerPrefs.GetInt("challenge_received"));
 		Play.Game.ButtonChallengeStart();
-		Engine.RunFrames(1);
+		Engine.RunFrames(30);
 		Assert.Equal(8, Play.Letters);
-		Assert.False(Play.Shown("panel_challenge") || Play.Shown("panel_menu"));
+		Assert.False(Play.Shown("panel_challenge") || Play.Shown("panel_new") || Play.Shown("panel_menu"));
 		Assert.Equal(1, PlayerPrefs.GetInt("challenge_received"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal("you 0.5 sec", Play.Text("text_timer"));
 	}
 
 	[Fact]
@@ -411,10 +426,10 @@ public class GameTests
 	[Fact]
 	public void ShowAd_ShowsTheCachedInterstitial_OrCachesOne()
 	{
-		var game = Play.Load();
+		var game = LoadWithNoAdCached();
 		Assert.Contains("*** SHOW INTERSTITIAL", Play.Output(game.ShowAd));
 		Assert.Contains("*** CACHE INTERSTITIAL", Play.Output(game.ShowAd));
-		Assert.True(Chartboost.hasInterstitial(CBLocation.HomeScreen));
+		Assert.Contains("*** SHOW INTERSTITIAL", Play.Output(game.ShowAd));
 	}
 
 	[Fact]

@@ -17,7 +17,7 @@ from fontTools.ttLib.tables.sbixStrike import Strike
 here = os.path.dirname(os.path.abspath(__file__))
 
 
-def subset_font(source, target, unicodes, gids=(), retain_gids=False):
+def subset_font(source, target, unicodes, gids=(), retain_gids=False, format4_only=False):
     options = subset.Options()
     options.retain_gids = retain_gids
     options.layout_features = ['kern']
@@ -29,6 +29,9 @@ def subset_font(source, target, unicodes, gids=(), retain_gids=False):
     subsetter = subset.Subsetter(options)
     subsetter.populate(unicodes=unicodes, gids=gids)
     subsetter.subset(font)
+    if format4_only:
+        # Only the (3,1) format 4 subtable, so that a reader test reaches format 4.
+        font['cmap'].tables = [t for t in font['cmap'].tables if (t.platformID, t.platEncID, t.format) == (3, 1, 4)]
     font.save(os.path.join(here, target))
 
 
@@ -68,7 +71,7 @@ def sbix_font(target):
 
 
 subset_font('/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf', 'dejavu-subset.ttf',
-            [0x41, 0x54, 0x56, 0x6F, 0xC0, 0x10300])
+            [0x41, 0x54, 0x56, 0x6F, 0xC0, 0x10300], format4_only=True)
 subset_font('/usr/share/fonts/truetype/noto/NotoColorEmoji.ttf', 'noto-emoji-subset.ttf',
             [0x1F600, 0x1F604], gids=[4, 3967], retain_gids=True)
 sbix_font('sbix-test.ttf')

@@ -67,5 +67,11 @@ public class EmojiTests
         Assert.Equal(new Vector4(0, 0, 0.125f, 0.125f), EmojiFontCache.GetUVs("key10", null));
         var texture = Assert.IsType<RenderTexture>(EmojiFontCache.Instance.Texture);
         Assert.Equal((512, 512), (texture.width, texture.height));
+        Assert.NotNull(EmojiFontCache.Material);
+
+        // The 64 tiles are full: the 65th emoji starts the atlas over.
+        for (int i = 11; i < 74; i++)
+            EmojiFontCache.GetUVs("key" + i, null);
+        Assert.Equal(new Vector4(0, 0, 0.125f, 0.125f), EmojiFontCache.GetUVs("key74", null));
     }
 }

@@ -47,6 +47,7 @@ public class FontTests
             new object[] { size.Hori.ascender, size.Hori.descender, size.startGlyphIndex, size.endGlyphIndex, size.ppemX, size.bitDepth, size.Flags });
         var header = size.indexSubtableArray[0].indexSubHeader;
         Assert.Equal((1, 17), (header.indexFormat, header.imageFormat));
+        Assert.Equal(new uint[] { 0, 876 }, ((EBLC_IndexSubElem_Format1)size.indexSubtableArray[0].indexSubElem).offsetArray);
         Assert.Null(font.glyphs);
         Assert.Null(font.kernTable);
         Assert.Equal(2500, font.vmetrics[883].Advance);

@@ -36,6 +36,9 @@ namespace Elnonia.EmojiAssist
 
         bool doRebuild = false;
 
+        // Set when renderTexture comes from RenderTexture.GetTemporary, so OnDestroy gives it back.
+        bool temporaryTexture = false;
+
         int cnt = 0;
 
         Vector2 renderTextureDimensions {
@@ -78,7 +81,11 @@ namespace Elnonia.EmojiAssist
                         }
                         _instance = go.AddComponent<EmojiFontCache>();
 
-                        DontDestroyOnLoad(_instance);
+                        // DontDestroyOnLoad is only allowed in play mode, as in Awake.
+                        if (Application.isPlaying)
+                        {
+                            DontDestroyOnLoad(_instance);
+                        }
                     }
                 }
                 return _instance;
@@ -108,13 +115,15 @@ namespace Elnonia.EmojiAssist
             if (renderTexture == null)
             {
                 renderTexture = RenderTexture.GetTemporary((int) renderTextureDimensions.x, (int) renderTextureDimensions.y, 16);
+                temporaryTexture = true;
             }
 
             dirty = true;
 
             if (fontMat == null)
             {
-                fontMat = new Material(emojiFontShader);
+                // A cache made by Instance has no shader set in the inspector; it takes the UI shader.
+                fontMat = new Material(emojiFontShader != null ? emojiFontShader : Shader.Find("UI/Default"));
             }
 
             fontMat.SetTexture("_EmojiTex", renderTexture);
@@ -135,6 +144,12 @@ namespace Elnonia.EmojiAssist
         {
             if (!textureKeys.Contains(codePoint))
             {
+                // A full atlas (resolution x resolution tiles) starts over, so no tile falls
+                // outside the render texture.
+                if (textureKeys.Count >= resolution * resolution)
+                {
+                    Clear();
+                }
                 dirty = true;
                 textureKeys.Add(codePoint);
                 textureImages.Add(texture);
@@ -162,6 +177,12 @@ namespace Elnonia.EmojiAssist
 
             if (!textureKeys.Contains(codePoint))
             {
+                // A full atlas (resolution x resolution tiles) starts over, so no tile falls
+                // outside the render texture.
+                if (textureKeys.Count >= resolution * resolution)
+                {
+                    Clear();
+                }
                 dirty = true;
                 textureKeys.Add(codePoint);
                 textureImages.Add(emoji_tex);
@@ -249,6 +270,14 @@ namespace Elnonia.EmojiAssist
             dirty = true;
         }
 
+        void OnDestroy()
+        {
+            if (temporaryTexture)
+            {
+                RenderTexture.ReleaseTemporary(renderTexture);
+            }
+        }
+
         void CheckRender()
         {
             if (dirty)
@@ -265,6 +294,7 @@ namespace Elnonia.EmojiAssist
             if (renderTexture == null)
             {
                 renderTexture = RenderTexture.GetTemporary((int) renderTextureDimensions.x, (int) renderTextureDimensions.y, 16);
+                temporaryTexture = true;
             }
 
             RenderTexture.active = renderTexture;

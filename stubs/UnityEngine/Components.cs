@@ -10,7 +10,7 @@ namespace UnityEngine
     {
         Material _material;
 
-        public Material material { get { return _material ?? (_material = new Material((Shader)null)); } set { _material = value; } }
+        public Material material { get { return _material ?? (_material = new Material(Shader.Find("Standard"))); } set { _material = value; } }
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
     }
 
@@ -55,7 +55,10 @@ namespace UnityEngine
         public static Camera main { get { return null; } }
     }
 
-    public class Shader : Object { }
+    public class Shader : Object
+    {
+        public static Shader Find(string name) { return new Shader { name = name }; }
+    }
 
     public class Texture : Object { }
 
@@ -74,13 +77,16 @@ namespace UnityEngine
         {
             return new RenderTexture { width = width, height = height };
         }
+
+        public static void ReleaseTemporary(RenderTexture temp) { }
     }
 
     public class Material : Object
     {
         public Color color = Color.white;
 
-        public Material(Shader shader) { }
+        // As in the engine, a material needs a shader.
+        public Material(Shader shader) { if (shader == null) throw new ArgumentNullException("shader"); }
         public void SetTexture(string name, Texture value) { }
     }
 

@@ -283,13 +283,14 @@ namespace Elnonia.EmojiAssist.TTF
                     {
                         EBLC_IndexSubElem_Format1 format1 = new EBLC_IndexSubElem_Format1();
 
-                        int cntElems = subTableArrayElement.lastGlyphIndex - subTableArrayElement.firstGlyphIndex + 1 + 1 + 1;
+                        int cntElems = subTableArrayElement.lastGlyphIndex - subTableArrayElement.firstGlyphIndex + 1 + 1;
 
                         format1.offsetArray = new uint[cntElems];
                         int idx = 0;
                         // One big-endian uint32 offset is read per glyph from first to last
-                        // inclusive, e.g. glyphs 4..6 read three offsets.
-                        for (int i = subTableArrayElement.firstGlyphIndex; i <= subTableArrayElement.lastGlyphIndex; i++)
+                        // inclusive, then the closing one that ends the last glyph's image, e.g.
+                        // glyphs 4..6 read four offsets.
+                        for (int i = subTableArrayElement.firstGlyphIndex; i <= subTableArrayElement.lastGlyphIndex + 1; i++)
                         {
                             format1.offsetArray[idx] = reader.ReadUInt32BE();
                             idx++;

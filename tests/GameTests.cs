@@ -148,6 +148,14 @@ public class GameTests
 		}
 		Assert.True(Play.Shown("panel_game_over"));
 		Assert.Equal(0f, Time.timeScale);
+		// A bullet still flying once the game has ended takes no more lives.
+		string output = Play.Output(() =>
+		{
+			Object.Instantiate(Letters()[0].prefab_bullet, game.transform.position + new Vector3(0, 0.3f, 0), Quaternion.identity);
+			Engine.RunFrames(2);
+		});
+		Assert.DoesNotContain("Exception", output);
+		Assert.Equal("0 lives", Play.Text("text_lives"));
 	}
 
 	[Fact]
@@ -221,6 +229,13 @@ public class GameTests
 		game.Kill();
 		Assert.True(Play.Shown("panel_win"));
 		Assert.Equal(1, PlayerPrefs.GetInt("challenge_seconds"));
+
+		// A failed request takes the overlay away, so the buttons work again.
+		game.base_url = "http://127.0.0.1:1/";
+		game.ButtonChallenge("social");
+		Engine.RunFrames(2);
+		Assert.False(Play.Shown("panel_overlay"));
+		game.base_url = Play.Url;
 
 		string output = Play.Output(() => { game.ButtonChallenge("social"); Engine.RunFrames(2); });
 		string uid = Regex.Match(output, "share sheet: .* from bob " + Regex.Escape(Play.Url) + "([A-Z0-9]{8})").Groups[1].Value;
@@ -316,7 +331,13 @@ public class GameTests
 		game.ButtonSubmitScore();
 		Engine.RunFrames(2);
 		Assert.Equal(string.Empty, Play.Get("action=leaderboard&uid=" + uid));
+		// A failed request takes the overlay away and leaves the score unsubmitted.
+		game.base_url = "http://127.0.0.1:1/";
 		Play.Type("input_name_submit", "bob");
+		game.ButtonSubmitScore();
+		Engine.RunFrames(2);
+		Assert.False(Play.Shown("panel_overlay") || Play.Shown("text_submitted"));
+		game.base_url = Play.Url;
 		game.ButtonSubmitScore();
 		Engine.RunFrames(2);
 		Assert.Equal("ann,100,bob,0", Play.Get("action=leaderboard&uid=" + uid));

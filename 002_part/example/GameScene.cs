@@ -11,8 +11,7 @@ public static class GameScene
 	{
 		LayerMask.NameLayer(8, "bullet");
 
-		if(GameObject.Find("guard") == null)
-			Make("guard", null, 0, 0).AddComponent<Guard>();
+		Make("guard", null, 0, 0).AddComponent<Guard>();
 
 		// prefabs
 

@@ -83,6 +83,7 @@ public partial class ChallengeGame : MonoBehaviour
 	private float letterobj_x;
 	private float letterobj_y;
 	private int lines;
+	private ArrayList leaderboard_rows = new ArrayList();
 	
 	///
 	/// INITIALIZE
@@ -328,8 +329,8 @@ public partial class ChallengeGame : MonoBehaviour
 		text_lives.GetComponent<Text>().text = lives + " lives";
 
 		// Reads PlayerPrefs every frame, so the label stays hidden outside received challenges and
-		// training.
-		if(PlayerPrefs.GetInt("challenge_received") != 1 && training != true)
+		// training, but not beside panel_new, where a failed load shows "could not load challenge".
+		if(PlayerPrefs.GetInt("challenge_received") != 1 && training != true && !panel_new.activeSelf)
 			text_name.SetActive(false);
 		
 		if(training == true)
@@ -491,9 +492,9 @@ public partial class ChallengeGame : MonoBehaviour
 
 		Handheld.StopActivityIndicator();
 		
-		// Any non-empty response is treated as the challenge path and appended to base_url to form
-		// the shared link.
-		if(!string.IsNullOrEmpty(www.data))
+		// A non-empty response without an error is the challenge path, appended to base_url to form
+		// the shared link; on a failed or empty one the overlay goes, so the buttons work again.
+		if(string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.data))
 		{
 			var message = "Dortevik-G challenge from " + PlayerPrefs.GetString("challenge_name") as string;
 			var url = base_url + www.data as string;
@@ -523,6 +524,8 @@ public partial class ChallengeGame : MonoBehaviour
 				NPBinding.Sharing.ShowView(mail_composer,result => FinishedSharing(result));
 			}
 		}
+		else
+			panel_overlay.SetActive(false);
 	}
 	
 	///
@@ -586,14 +589,14 @@ public partial class ChallengeGame : MonoBehaviour
 	
 	public virtual void OnTriggerEnter2D(Collider2D collider)
 	{
-		if(collider.tag == "bullet_letter" && !dying)
+		if(collider.tag == "bullet_letter" && !dying && !game_over)
 		{
 			PlaySound(audio_death);
 			
 			lives--;
 			// lives is decremented before indexing, so hearts must hold at least the starting
 			// lives (3). The dying flag and the disabled collider stop a second hit from counting
-			// during the fade.
+			// during the fade, and game_over stops bullets still flying once the game has ended.
 			Destroy(hearts[lives]);
 			dying = true;
 			gameObject.GetComponent<BoxCollider2D>().enabled = false;
@@ -703,10 +706,10 @@ public partial class ChallengeGame : MonoBehaviour
 			yield return www;
 			
 			Handheld.StopActivityIndicator();
+			panel_overlay.SetActive(false);
 			
-			if(!string.IsNullOrEmpty(www.data))
+			if(string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.data))
 			{
-				panel_overlay.SetActive(false);
 				input_name_submit.SetActive(false);
 				button_submit.SetActive(false);
 				text_submitted.SetActive(true);
@@ -730,6 +733,12 @@ public partial class ChallengeGame : MonoBehaviour
 		Handheld.StartActivityIndicator();
 		panel_overlay.SetActive(true);
 
+		// remove the rows of an earlier load
+
+		foreach(GameObject old_row in leaderboard_rows)
+			Destroy(old_row);
+		leaderboard_rows.Clear();
+
 		// fetch leaderboard
 		
 		WWW www = new WWW(base_url + "moig.php?action=leaderboard&uid=" + PlayerPrefs.GetString("challenge_uid"));
@@ -740,8 +749,7 @@ public partial class ChallengeGame : MonoBehaviour
 
 
 		// Only a non-null error is treated as failure; an empty body is treated the same way and
-		// draws no rows. Rows from earlier loads are never removed, so opening the board again
-		// stacks new rows over the old ones.
+		// draws no rows.
 		if(www.error == null && www.data != string.Empty)
 		{
 			print(www.data);
@@ -764,6 +772,7 @@ public partial class ChallengeGame : MonoBehaviour
 				{
 					row = Instantiate(prefab_row,panel_leaderboard.transform.position,panel_leaderboard.transform.rotation);
 					row.transform.SetParent(panel_leaderboard.transform,false);
+					leaderboard_rows.Add(row);
 
 					Vector3 position = row.GetComponent<RectTransform>().localPosition;
 					position.x = 0;

@@ -7,9 +7,18 @@ public class Guard : MonoBehaviour
 	{
 	}
 
+	private static Guard guard;
+
 	public virtual	void  Awake ()
 	{
-		// Keeps this object alive across scene loads, so only one should exist per load.
+		// Keeps the first guard alive across scene loads; the copy that each reload brings is
+		// destroyed, so only one exists.
+		if(guard != null)
+		{
+			Destroy (gameObject);
+			return;
+		}
+		guard = this;
 		DontDestroyOnLoad (transform.gameObject);
 	}
 

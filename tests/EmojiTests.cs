@@ -8,7 +8,6 @@ public class EmojiTests
 {
     const string Smile = "\U0001F604", ThumbsUp = "\U0001F44D";
 
-    // job 1
     [Fact]
     public void Emojify_ReplacesKnownCodes_AndLeavesUnknownOnes()
     {
@@ -23,7 +22,6 @@ public class EmojiTests
         Assert.Equal("", Shortcodes.EmojifyRP(null));
     }
 
-    // job 2
     [Fact]
     public void Unemojify_GivesTheCodesBack_ExceptThoseIgnored()
     {
@@ -37,7 +35,6 @@ public class EmojiTests
         Assert.Equal(":+1:", Shortcodes.Unemojify(Shortcodes.Emojify(":thumbsup:")));
     }
 
-    // job 3
     [Fact]
     public void RandomEmoji_IsAnEmoticon_AsItsShortcodeWhereItHasOne()
     {
@@ -52,7 +49,6 @@ public class EmojiTests
         Assert.Contains(draws, emoji => emoji.StartsWith(":"));
     }
 
-    // job 4
     [Fact]
     public void EmojiFontCache_GivesTheNthEmojiTheNthTile_RowByRow()
     {

@@ -16,7 +16,6 @@ public class FontTests
         return font;
     }
 
-    // job 5
     [Fact]
     public void OutlineFont_IsReadEndToEnd()
     {

@@ -26,7 +26,6 @@ public class GameTests
 		return Play.Load();
 	}
 
-	// job 6
 	[Fact]
 	public void StartUp_CachesAnAd_SetsTheSoundLabel_AndTakesTheServersText()
 	{
@@ -39,7 +38,6 @@ public class GameTests
 		Assert.Equal(0f, Time.timeScale);
 	}
 
-	// job 7
 	[Fact]
 	public void Training_DrawsTheServersText_AndIsWonByShooting()
 	{
@@ -62,7 +60,6 @@ public class GameTests
 		Assert.Equal(0, PlayerPrefs.GetInt("training_count"));
 	}
 
-	// job 8
 	[Fact]
 	public void Play_TouchMovesThePlayer_ItFires_AndTheLettersMarchAndDrop()
 	{
@@ -133,7 +130,6 @@ public class GameTests
 		Assert.NotEqual(0, lower_shots);
 	}
 
-	// job 9
 	[Fact]
 	public void LetterBullets_TakeAHeartEach_AndTheThirdEndsTheGame()
 	{
@@ -190,7 +186,6 @@ public class GameTests
 		Assert.Equal(0, PlayerPrefs.GetInt("restart_with_challenge"));
 	}
 
-	// job 10
 	[Fact]
 	public void OwnChallenge_OpensPanelNew_StartsWithANameAndText_AndBackReturnsToTheMenu()
 	{
@@ -217,7 +212,6 @@ public class GameTests
 		Assert.Equal(0, Play.Letters);
 	}
 
-	// job 11
 	[Fact]
 	public void WonRound_IsSentAsAChallenge_AndItsLinkShared()
 	{
@@ -261,7 +255,6 @@ public class GameTests
 		Assert.True(Play.Shown("panel_menu") && !Play.Shown("panel_win"));
 	}
 
-	// job 12
 	[Fact]
 	public void OpenedChallenge_IsLoadedByItsUid_AndBeaten()
 	{
@@ -320,7 +313,6 @@ public class GameTests
 		Assert.Equal(0, Play.Letters);
 	}
 
-	// job 13
 	[Fact]
 	public void SubmitScore_SendsNameAndTime_AndABlankNameSendsNothing()
 	{
@@ -344,7 +336,6 @@ public class GameTests
 		Assert.True(Play.Shown("text_submitted") && !Play.Shown("button_submit"));
 	}
 
-	// job 14
 	[Fact]
 	public void Leaderboard_ShowsWhoBeatWhom_WithTheWinnersTime()
 	{
@@ -361,7 +352,6 @@ public class GameTests
 		Assert.False(Play.Shown("panel_leaderboard"));
 	}
 
-	// job 15
 	[Fact]
 	public void Pause_HoldsTheGame_ResumeAndExitLeaveIt_AndExitQuits()
 	{
@@ -383,7 +373,6 @@ public class GameTests
 		Assert.True(Engine.QuitRequested);
 	}
 
-	// job 16
 	[Fact]
 	public void Replay_ReloadsIntoTheSameRound_RestartIntoTheMenu()
 	{
@@ -430,7 +419,6 @@ public class GameTests
 		Assert.True(ended);
 	}
 
-	// job 17
 	[Fact]
 	public void Sound_TogglesTheLabelAndTheMute()
 	{
@@ -443,7 +431,6 @@ public class GameTests
 		Assert.Contains("sound audio_hit", Play.Output(game.PlayHitSound));
 	}
 
-	// job 18
 	[Fact]
 	public void ShowAd_ShowsTheCachedInterstitial_OrCachesOne()
 	{
@@ -464,7 +451,6 @@ public class GameTests
 		Assert.Contains("*** SHOW AD", Play.Output(() => Engine.RunFrames(20)));
 	}
 
-	// job 19
 	[Fact]
 	public void Guard_KeepsItsObjectThroughSceneLoads_AndAddBoxToRendererSizesTheCollider()
 	{

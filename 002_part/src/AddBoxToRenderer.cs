@@ -15,10 +15,10 @@ public class AddBoxToRenderer : MonoBehaviour
 	{
 		if (!ren) {
 			// Assumes a TextMesh on this object; its renderer bounds drive the collider.
-			ren = ((gameObject.GetComponent(typeof(TextMesh)) as TextMesh)).GetComponent<Renderer>();
+			ren = gameObject.GetComponent<TextMesh>().GetComponent<Renderer>();
 		}
 		if (!box) {
-			box = (ren.gameObject.AddComponent(typeof(BoxCollider2D)) as BoxCollider2D);
+			box = ren.gameObject.AddComponent<BoxCollider2D>();
 		}
 		if (box && ren) {
 			// Bounds are world-space, so centre and size are converted into local space before

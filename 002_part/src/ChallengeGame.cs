@@ -496,8 +496,8 @@ public partial class ChallengeGame : MonoBehaviour
 		// the shared link; on a failed or empty one the overlay goes, so the buttons work again.
 		if(string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.data))
 		{
-			var message = "Dortevik-G challenge from " + PlayerPrefs.GetString("challenge_name") as string;
-			var url = base_url + www.data as string;
+			var message = "Dortevik-G challenge from " + PlayerPrefs.GetString("challenge_name");
+			var url = base_url + www.data;
 			
 			if(type == "social")
 			{
@@ -642,8 +642,6 @@ public partial class ChallengeGame : MonoBehaviour
 	
 	public virtual void Kill()
 	{
-		bool logic_bool = true;
-		
 		kill_count++;
 		
 		print("*** kill seconds " + seconds + ", " + PlayerPrefs.GetString("challenge_seconds"));
@@ -655,7 +653,7 @@ public partial class ChallengeGame : MonoBehaviour
 			game_over = true;
 			Time.timeScale = 0;
 			
-			if(training == logic_bool)
+			if(training)
 			{
 				PlaySound(audio_win);
 
@@ -901,7 +899,7 @@ public partial class ChallengeGame : MonoBehaviour
 	public virtual void ButtonSubmitScore()
 	{
 		PlayButtonSound();
-		string name = input_name_submit.GetComponent<InputField>().text as string;
+		string name = input_name_submit.GetComponent<InputField>().text;
 		StartCoroutine(SubmitScore(name));
 	}
 		

@@ -144,13 +144,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (var c in components)
-                if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
-
         public T GetComponentInChildren<T>()
         {
             T found = GetComponent<T>();

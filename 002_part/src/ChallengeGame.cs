@@ -787,25 +787,25 @@ public partial class ChallengeGame : MonoBehaviour
 					position.y = position.y - (30 * (i + 1) - 130);
 					row.GetComponent<RectTransform>().localPosition = position;
 
-					string string1 = string.Empty;
-					string string2 = string.Empty;
+					string row_name = string.Empty;
+					string row_score = string.Empty;
 
 					// Each row is name1,seconds1,name2,seconds2; the lower time is shown as the
 					// winner. Equal times credit the second name. A non-numeric time makes
 					// float.Parse throw and stops the loop.
 					if(float.Parse(detail_array[1]) < float.Parse(detail_array[3]))
 					{
-						string1 = detail_array[0] + " <b>beat</b> " + detail_array[2];
-						string2 = detail_array[1];
+						row_name = detail_array[0] + " <b>beat</b> " + detail_array[2];
+						row_score = detail_array[1];
 					}
 					else
 					{
-						string1 = detail_array[2] + " <b>beat</b> " + detail_array[0];
-						string2 = detail_array[3];
+						row_name = detail_array[2] + " <b>beat</b> " + detail_array[0];
+						row_score = detail_array[3];
 					}
 
-					row.transform.FindChild("text_name").GetComponent<Text>().text = string1;
-					row.transform.FindChild("text_score").GetComponent<Text>().text = string2 + " sec";
+					row.transform.FindChild("text_name").GetComponent<Text>().text = row_name;
+					row.transform.FindChild("text_score").GetComponent<Text>().text = row_score + " sec";
 				}
 			}
 		}
@@ -838,18 +838,18 @@ public partial class ChallengeGame : MonoBehaviour
 	{
 		PlayButtonSound();
 
-		string str1 = input_name.GetComponent<InputField>().text.Trim();
-		string str2;
+		string challenge_name = input_name.GetComponent<InputField>().text.Trim();
+		string challenge_string;
 
-		str2 = input_text_1.GetComponent<InputField>().text + "\n" +
+		challenge_string = input_text_1.GetComponent<InputField>().text + "\n" +
 			input_text_2.GetComponent<InputField>().text + "\n" +
 			input_text_3.GetComponent<InputField>().text + "\n" +
 			input_text_4.GetComponent<InputField>().text + "\n";
 
-		if(str1 != "" && str2.Trim() != "")
+		if(challenge_name != "" && challenge_string.Trim() != "")
 		{
-			PlayerPrefs.SetString("challenge_name",str1);
-			PlayerPrefs.SetString("challenge_string",str2);
+			PlayerPrefs.SetString("challenge_name",challenge_name);
+			PlayerPrefs.SetString("challenge_string",challenge_string);
 
 			panel_new.SetActive(false);
 			DrawText();

@@ -26,8 +26,8 @@ namespace Elnonia.EmojiAssist
 				// The int overload of Random.Range excludes its upper bound, so the code point is
 				// 128512 to 128590 (0x1F600 to 0x1F64E). Any value above 0xFFFF converts to a
 				// two-char UTF-16 surrogate pair, which is the same form the map values use.
-				string @string = char.ConvertFromUtf32(UnityEngine.Random.Range(128512, 128591));
-				return Unemojify(@string);
+				string emoji = char.ConvertFromUtf32(UnityEngine.Random.Range(128512, 128591));
+				return Unemojify(emoji);
 			}
 		}
 
@@ -997,22 +997,20 @@ namespace Elnonia.EmojiAssist
 
 			string newStr = string.Empty;
 
-			foreach (var str in StringExtension.AsCodePoints(_string))
+			foreach (int codePoint in StringExtension.AsCodePoints(_string))
 			{
-				int inte = (int)str;
-
 				if (
-					(inte >= 0x1F600 && inte <= 0x1F64F) ||       // Emoticons
-					(inte >= 0x2700 && inte <= 0x27BF) ||        // Dingbats
-					(inte >= 0x1F680 && inte <= 0x1F6C0) ||       // Transport And Map Symbols
-					(inte >= 0x1F300 && inte <= 0x1F5FF)         // Miscellaneous Symbols And Pictographs
+					(codePoint >= 0x1F600 && codePoint <= 0x1F64F) ||       // Emoticons
+					(codePoint >= 0x2700 && codePoint <= 0x27BF) ||        // Dingbats
+					(codePoint >= 0x1F680 && codePoint <= 0x1F6C0) ||       // Transport And Map Symbols
+					(codePoint >= 0x1F300 && codePoint <= 0x1F5FF)         // Miscellaneous Symbols And Pictographs
 				)
 				{
 					newStr += ((char)0xFFFD).ToString();
 				}
 				else
 				{
-					var charStr = char.ConvertFromUtf32(inte);
+					var charStr = char.ConvertFromUtf32(codePoint);
 					var len = newStr.Length;
 					newStr += charStr;
 					if (newStr.Length > len + 1)

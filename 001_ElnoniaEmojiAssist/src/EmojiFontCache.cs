@@ -73,7 +73,6 @@ namespace Elnonia.EmojiAssist
                     _instance = FindObjectOfType<EmojiFontCache>();
                     if (_instance == null)
                     {
-                        var camera = Camera.main;
                         GameObject go = null;
                         if (go == null)
                         {
@@ -312,7 +311,6 @@ namespace Elnonia.EmojiAssist
             float curMaxH = 0;
             float curX = 0;
             float curY = 0;
-            int finalRects = 0;
 
             foreach (var tex in textureImages)
             {
@@ -333,7 +331,6 @@ namespace Elnonia.EmojiAssist
                 }
 
                 curX += drawWidth;
-                finalRects++;
             }
             
             GL.PopMatrix();
@@ -365,12 +362,11 @@ namespace Elnonia.EmojiAssist
                 if (curMaxH < drawHeight)
                     curMaxH = drawHeight;
                 
-                Vector4 boundsPixel = new Vector4(curX / vpWidth, curY / vpHeight, (curX + drawWidth) / vpWidth, (curY + drawHeight) / vpHeight);
-                float cntColRow = drawWidth / vpWidth;
-                float cntRowRow = drawHeight / vpHeight;
-                boundsPixel = new Vector4(cntColRow * curXCol, cntRowRow * curYRow, (cntColRow * curXCol) + cntColRow, (cntRowRow * curYRow) + cntRowRow);
+                float uvTileWidth = drawWidth / vpWidth;
+                float uvTileHeight = drawHeight / vpHeight;
+                Vector4 uvBounds = new Vector4(uvTileWidth * curXCol, uvTileHeight * curYRow, (uvTileWidth * curXCol) + uvTileWidth, (uvTileHeight * curYRow) + uvTileHeight);
 
-                textureUVs[idx] = boundsPixel;
+                textureUVs[idx] = uvBounds;
 
                 curX += drawWidth;
                 idx++;

@@ -50,11 +50,6 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip) { Console.WriteLine("sound " + clip.name); }
     }
 
-    public class Camera : Behaviour
-    {
-        public static Camera main { get { return null; } }
-    }
-
     public class Shader : Object
     {
         public static Shader Find(string name) { return new Shader { name = name }; }

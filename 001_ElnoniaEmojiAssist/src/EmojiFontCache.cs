@@ -73,11 +73,7 @@ namespace Elnonia.EmojiAssist
                     _instance = FindObjectOfType<EmojiFontCache>();
                     if (_instance == null)
                     {
-                        GameObject go = null;
-                        if (go == null)
-                        {
-                            go = new GameObject("EmojiFontCache");
-                        }
+                        GameObject go = new GameObject("EmojiFontCache");
                         _instance = go.AddComponent<EmojiFontCache>();
 
                         // DontDestroyOnLoad is only allowed in play mode, as in Awake.

@@ -337,9 +337,7 @@ namespace Elnonia.EmojiAssist
 
         void UpdateUVs()
         {
-            float curMaxH = 0;
             float curX = 0;
-            float curY = 0;
             int idx = 0;
             float curYRow = 0;
             float curXCol = 0;
@@ -350,13 +348,9 @@ namespace Elnonia.EmojiAssist
                 if (curX + drawWidth > renderTextureDimensions.x)
                 {
                     curX = 0;
-                    curY += curMaxH;
                     curXCol = 0;
                     curYRow += 1f;
-                    curMaxH = 0;
                 }
-                if (curMaxH < drawHeight)
-                    curMaxH = drawHeight;
                 
                 float uvTileWidth = drawWidth / vpWidth;
                 float uvTileHeight = drawHeight / vpHeight;
